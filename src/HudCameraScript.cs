@@ -770,6 +770,7 @@ public class HudCameraScript : MonoBehaviour {
 	}
 	
 	public void playBreakSound(){
+		Truck.audio.PlayOneShot(breakClip);
 	}
 	
 	public void playBusSound(){
