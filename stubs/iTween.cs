@@ -34,11 +34,13 @@ public class iTween : MonoBehaviour {
 
 	float Get(string key, float otherwise) { return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : otherwise; }
 
-	static float Ease(EaseType ease, float t) {
+	// The value at fraction t of the time; the end value itself once the time is over.
+	static float Eased(float from, float to, EaseType ease, float t) {
 		const float s = 1.70158f;
-		if (ease == EaseType.easeInBack) return t * t * ((s + 1) * t - s);
+		if (t >= 1) return to;
+		if (ease == EaseType.easeInBack) return from + (to - from) * t * t * ((s + 1) * t - s);
 		t -= 1;
-		return t * t * ((s + 1) * t + s) + 1;
+		return from + (to - from) * (t * t * ((s + 1) * t + s) + 1);
 	}
 
 	void Update() {
@@ -50,10 +52,10 @@ public class iTween : MonoBehaviour {
 			from = scale ? transform.localScale : transform.position;
 		}
 		float t = Math.Min(1f, (elapsed - delay) / Get("time", 1f));
-		float eased = t < 1 ? Ease(args["easeType"] is EaseType ease ? ease : EaseType.easeOutBack, t) : 1;
+		EaseType ease = args["easeType"] is EaseType given ? given : EaseType.easeOutBack;
 		Vector3 value = from;
-		if (args.ContainsKey("x")) value.x = from.x + (Get("x", 0f) - from.x) * eased;
-		if (args.ContainsKey("y")) value.y = from.y + (Get("y", 0f) - from.y) * eased;
+		if (args.ContainsKey("x")) value.x = Eased(from.x, Get("x", 0f), ease, t);
+		if (args.ContainsKey("y")) value.y = Eased(from.y, Get("y", 0f), ease, t);
 		if (scale) transform.localScale = value; else transform.position = value;
 		if (t < 1) return;
 		Destroy(this);
