@@ -51,7 +51,7 @@ public class iTween : MonoBehaviour {
 			begun = true;
 			from = scale ? transform.localScale : transform.position;
 		}
-		float t = Math.Min(1f, (elapsed - delay) / Get("time", 1f));
+		float t = (elapsed - delay) / Get("time", 1f);
 		EaseType ease = args["easeType"] is EaseType given ? given : EaseType.easeOutBack;
 		Vector3 value = from;
 		if (args.ContainsKey("x")) value.x = Eased(from.x, Get("x", 0f), ease, t);

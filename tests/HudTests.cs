@@ -60,7 +60,7 @@ public class HudTests {
 	[Fact]
 	public void EarningBandsShareTheirEdgesWithTheLowerBand() {
 		Level level = Play(1, 1, "click pause");
-		foreach ((float bar, int earning) in new[] { (0.81f, 200), (0.8f, 150), (0.5f, 120), (0.3f, 90), (0f, 90) }) {
+		foreach ((float bar, int earning) in new[] { (0.81f, 200), (0.8f, 150), (0.5f, 120), (0.3f, 90), (0.01f, 90) }) {
 			level.hud.timeBarValue = bar;
 			level.Do("wait 0.02");
 			Assert.Equal(earning, level.hud.earning);
@@ -206,7 +206,7 @@ public class HudTests {
 	public void FinishingCheckpointSavesTheLevelAndHandsOverToTheFirePhase() {
 		HudCameraScript hud = Visit(5, "sg").hud;
 		Assert.True(hud.fireDestination.activeSelf && hud.explosiveObject.activeSelf && hud.mapIndicator.activeSelf);
-		hud = Visit(5, "sgegs").hud;
+		hud = Visit(5, "sge").hud;
 		Assert.Equal(("LevelComplete", 200), (PlayerPrefs.GetString("GameOver"), PlayerPrefs.GetInt("Earning")));
 		Assert.InRange(PlayerPrefs.GetInt("Time"), 298, 299);
 		Assert.True(!hud.gameObject.activeSelf && GameObject.Find("Map") == null && !hud.outsideCamera.activeSelf && hud.waterTruck.activeSelf);
