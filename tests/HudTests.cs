@@ -193,13 +193,9 @@ public class HudTests {
 		Assert.True(!hud.progressBar.activeSelf && hud.progressBar.animation.playing == null);
 	}
 
-	static Level Visit(int levelNumber, string tags) {
-		Level level = new Level(levelNumber, 1);
-		foreach (char tag in tags) {
-			level.Do("reach " + Level.checkpointTags["segrp".IndexOf(tag)]);
-			level.Do("fill");
-		}
-		return level;
+	// Reaches and fills the checkpoints named by letter: s, e, g, r, p as in Level.checkpointTags.
+	Level Visit(int levelNumber, string tags) {
+		return Play(levelNumber, 1, tags.SelectMany(tag => new[] { "reach " + Level.checkpointTags["segrp".IndexOf(tag)], "fill" }).ToArray());
 	}
 
 	[Fact]
