@@ -144,7 +144,7 @@ public class Level {
 		return string.Join(",", objects.Where(o => o.activeInHierarchy).Select(o => o.name));
 	}
 
-	static string SpriteOf(GameObject button) {
+	public static string SpriteOf(GameObject button) {
 		return button.GetComponent<SpriteRenderer>().sprite?.name ?? "-";
 	}
 

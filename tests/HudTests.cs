@@ -16,7 +16,7 @@ public class HudTests {
 	}
 
 	static string SpriteOf(Level level, string button) {
-		return level.buttons[button].GetComponent<SpriteRenderer>().sprite.name;
+		return Level.SpriteOf(level.buttons[button]);
 	}
 
 	[Fact]
@@ -162,7 +162,7 @@ public class HudTests {
 		level.Do("wait 1");
 		Assert.Equal((time, z), (hud.mytime, hud.Truck1.transform.position.z));
 		Assert.True(hud.pauseMenu.activeSelf && !hud.hudObj.activeSelf);
-		Assert.Null(level.buttons["light"].GetComponent<SpriteRenderer>().sprite);
+		Assert.Equal("-", SpriteOf(level, "light"));
 		level.Do("resume");
 		level.Do("wait 1");
 		Assert.True(hud.mytime < time && hud.Truck1.transform.position.z > z && hud.hudObj.activeSelf && !hud.pauseMenu.activeSelf);
