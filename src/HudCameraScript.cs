@@ -743,9 +743,10 @@ public class HudCameraScript : MonoBehaviour {
 	
 	
 	public void playHorn(){
-		// Each horn press adds a new AudioSource to the truck. stopHorn stops only the most recent
-		// one and throws if the horn was never played.
-		mAudioSource = Truck.AddComponent<AudioSource>();
+		// The first horn press adds the horn's AudioSource to the truck; later presses reuse it.
+		// stopHorn throws if the horn was never played.
+		if(mAudioSource == null)
+			mAudioSource = Truck.AddComponent<AudioSource>();
 		mAudioSource.clip = hornClip;
 		mAudioSource.PlayOneShot(hornClip);
 	}
@@ -755,7 +756,8 @@ public class HudCameraScript : MonoBehaviour {
 	}
 
 	public void playLightSound(){
-		mAudioSource2 = Truck.AddComponent<AudioSource>();
+		if(mAudioSource2 == null)
+			mAudioSource2 = Truck.AddComponent<AudioSource>();
 		mAudioSource2.PlayOneShot(lightSoundClip);
 	}
 

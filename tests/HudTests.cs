@@ -140,6 +140,8 @@ public class HudTests {
 		Assert.Equal(("HeadlightOn", true), (SpriteOf(level, "light"), lights.activeSelf));
 		level.Do("click light");
 		Assert.Equal(("HeadlightOff", false), (SpriteOf(level, "light"), lights.activeSelf));
+		level.Do("click horn");
+		Assert.Equal(3, level.hud.Truck3.components.OfType<AudioSource>().Count());
 	}
 
 	[Fact]
