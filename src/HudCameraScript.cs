@@ -350,9 +350,6 @@ public class HudCameraScript : MonoBehaviour {
 			
 			mytime -= Time.deltaTime;
 			
-			float val = mytime /  totalTime;
-			float val1 = (val - 0.86625f);				
-			
 			
 			if( !gameOver){
 				// Stores the fraction left minus 0.13375, so the bar reaches 0 when about 13% of
