@@ -73,7 +73,7 @@ public class HudCameraScript : MonoBehaviour {
 	public  bool repairShop;
 	public  bool sleepStation;
 
-	private int isListOn=0;
+	private int isLightOn=0;
 	
 	
 	public float mytime;
@@ -885,15 +885,15 @@ public class HudCameraScript : MonoBehaviour {
 		
 		playLightSound();
 
-		// isListOn tracks the headlight state: 0 is off and 1 is on.
-		if(isListOn == 0){
+		// The headlights: 0 is off and 1 is on.
+		if(isLightOn == 0){
 			lightButton.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load("2D/GamePlay/HeadlightOn", typeof(Sprite));			
 			SelectedTruckLights.SetActive(true);	
-			isListOn =1;
+			isLightOn =1;
 		}else{
 			lightButton.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load("2D/GamePlay/HeadlightOff", typeof(Sprite));			
 			SelectedTruckLights.SetActive(false);		
-			isListOn =0;
+			isLightOn =0;
 		}
 	}
 
