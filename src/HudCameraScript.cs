@@ -93,9 +93,9 @@ public class HudCameraScript : MonoBehaviour {
 	public  AudioClip crashSoundClip;
 	public  AudioClip lightSoundClip;
 
-	private AudioSource mAudioSource;
+	private AudioSource hornAudioSource;
 	private AudioSource mAudioSource1;
-	private AudioSource mAudioSource2;
+	private AudioSource lightAudioSource;
 	//////////////////////////////////
 	
 	public  DriveScript driveScript;
@@ -742,10 +742,10 @@ public class HudCameraScript : MonoBehaviour {
 	public void playHorn(){
 		// The first horn press adds the horn's AudioSource to the truck; later presses reuse it.
 		// stopHorn throws if the horn was never played.
-		if(mAudioSource == null)
-			mAudioSource = Truck.AddComponent<AudioSource>();
-		mAudioSource.clip = hornClip;
-		mAudioSource.PlayOneShot(hornClip);
+		if(hornAudioSource == null)
+			hornAudioSource = Truck.AddComponent<AudioSource>();
+		hornAudioSource.clip = hornClip;
+		hornAudioSource.PlayOneShot(hornClip);
 	}
 	
 	public void playCrashSound(){
@@ -753,14 +753,14 @@ public class HudCameraScript : MonoBehaviour {
 	}
 
 	public void playLightSound(){
-		if(mAudioSource2 == null)
-			mAudioSource2 = Truck.AddComponent<AudioSource>();
-		mAudioSource2.PlayOneShot(lightSoundClip);
+		if(lightAudioSource == null)
+			lightAudioSource = Truck.AddComponent<AudioSource>();
+		lightAudioSource.PlayOneShot(lightSoundClip);
 	}
 
 	public void stopHorn(){
 
-		mAudioSource.Stop();
+		hornAudioSource.Stop();
 		
 	}
 
